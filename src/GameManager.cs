@@ -73,6 +73,8 @@ public class GameManager : MonoBehaviour
     //pang timer na nagsisimula sa game o true ang bool
     public float timer;
     public float spawnTime = 3f;
+    //the round's own clock, apart from the spawn timer
+    public float levelTimer;
 
     private void Start() {
         // Counts walls tagged "Walls" when the scene starts.
@@ -118,14 +120,15 @@ public class GameManager : MonoBehaviour
         if (gameStart==true)
         {
             SpawnBall();
+            LevelProgress();
         }
 
         // Clicks on UI, such as shop buttons, are ignored so a pick doesn't also place a wall.
         if (EventSystem.current.IsPointerOverGameObject() == false) {
             if (isWallSpawning == true) {
                 if (Input.GetMouseButtonDown(0)) {
-                    // Strictly greater: with 100 money and price 100 the player gets "No Money".
-                    if (playerCurrency > price) {
+                    // With 100 money a wall priced 100 can still be bought.
+                    if (playerCurrency >= price) {
                         playerCurrency = playerCurrency - price;
                         Spawn();
                     }else{
@@ -143,7 +146,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LevelProgress()
     {
-        timer = timer + Time.deltaTime;
+        levelTimer = levelTimer + Time.deltaTime;
         if (currentLevel == 1)
         {
             levelLength=5 ;
@@ -198,10 +201,10 @@ public class GameManager : MonoBehaviour
             maxIntensity = .5f;
         }
 
-        if (timer >= levelLength)
+        if (levelTimer >= levelLength)
         {
             Debug.Log("Times up");
-            timer = 0;
+            levelTimer = 0;
             // Returns to the build phase. Walls become draggable and the player stops colliding.
             gameStart = false;
             _background.startthegame = false;

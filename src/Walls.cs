@@ -44,9 +44,9 @@ public class Walls : MonoBehaviour
         Debug.Log("collided on ground");
         if (colInfo.gameObject.tag == "FlyingObj")
         {
-            // wallStrength/2 is integer division. With speed 10, mass 2 and strength 4: 10/4 + 2/2
-            // = 3.5. A strength of 5 also divides the mass by 2.
-            damage = colInfo.relativeVelocity.magnitude / wallStrength + (colInfo.rigidbody.mass/(wallStrength/2));
+            // Half the strength is a float. With speed 10, mass 2 and strength 4: 10/4 + 2/2 = 3.5.
+            // A strength of 5 divides the mass by 2.5.
+            damage = colInfo.relativeVelocity.magnitude / wallStrength + (colInfo.rigidbody.mass/(wallStrength/2f));
             health -= damage;
         }
     }
