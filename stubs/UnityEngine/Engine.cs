@@ -71,6 +71,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public void SendMessage(string methodName, object value = null)
         {
             foreach (var b in components.OfType<MonoBehaviour>().ToList())
@@ -205,13 +210,28 @@ namespace UnityEngine
             time += frameTime;
             if (loading >= 0)
             {
-                scene = new Scene { name = scenes[loading].name, buildIndex = loading };
-                loading = -1;
-                objects.ForEach(g => g.destroyed = true);
-                objects.Clear();
-                routines.Clear();
-                destroys.Clear();
-                scenes[scene.buildIndex].build();
+                Load(scenes[loading].name);
+            }
+        }
+
+        /// <summary>Drops the scene's objects and builds the scene registered under that name.</summary>
+        public static void Load(string sceneName)
+        {
+            loading = -1;
+            scene = new Scene { name = sceneName, buildIndex = scenes.FindIndex(s => s.name == sceneName) };
+            objects.ForEach(g => g.destroyed = true);
+            objects.Clear();
+            routines.Clear();
+            destroys.Clear();
+            scenes[scene.buildIndex].build();
+        }
+
+        /// <summary>One IMGUI pass, as the screen is drawn after a frame.</summary>
+        public static void GUI()
+        {
+            foreach (var b in Scripts().Where(b => b.started))
+            {
+                Call(b, "OnGUI", null);
             }
         }
 

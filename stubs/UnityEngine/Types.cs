@@ -7,8 +7,7 @@ namespace UnityEngine
 {
     public struct Vector2
     {
-        public float x;
-        public float y;
+        public float x, y;
 
         public Vector2(float x, float y)
         {
@@ -30,9 +29,7 @@ namespace UnityEngine
 
     public struct Vector3
     {
-        public float x;
-        public float y;
-        public float z;
+        public float x, y, z;
 
         public Vector3(float x, float y, float z)
         {
@@ -57,38 +54,19 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A rotation kept as its Euler angles: nothing here turns objects.</summary>
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        public Vector3 eulerAngles;
 
-        public static Quaternion identity => new Quaternion { w = 1 };
+        public static Quaternion identity => new Quaternion();
 
-        /// <summary>Rotates z degrees about z, then x about x, then y about y.</summary>
-        public static Quaternion Euler(Vector3 euler)
-        {
-            float Half(float degrees) => degrees * MathF.PI / 360;
-            float cx = MathF.Cos(Half(euler.x)), sx = MathF.Sin(Half(euler.x));
-            float cy = MathF.Cos(Half(euler.y)), sy = MathF.Sin(Half(euler.y));
-            float cz = MathF.Cos(Half(euler.z)), sz = MathF.Sin(Half(euler.z));
-            return new Quaternion
-            {
-                x = sx * cy * cz + cx * sy * sz,
-                y = cx * sy * cz - sx * cy * sz,
-                z = cx * cy * sz - sx * sy * cz,
-                w = cx * cy * cz + sx * sy * sz
-            };
-        }
+        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
     }
 
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
+        public float x, y, width, height;
 
         public Rect(float x, float y, float width, float height)
         {
