@@ -111,9 +111,8 @@ public static class Host
 
     static string Values(Component c)
     {
-        var members = c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
-            .Where(m => m.DeclaringType != typeof(Component) && m.DeclaringType != typeof(UnityEngine.Object))
-            .Select(m => (m.Name, value: m is FieldInfo f ? f.GetValue(c) : (m as PropertyInfo)?.GetValue(c)))
+        var members = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
+            .Select(f => (f.Name, value: f.GetValue(c)))
             .Where(v => v.value is float or int or bool or string or Vector2 or Vector3 or Enum)
             .Select(v => v.Name + "=" + v.value);
         if (c is Animator animator)

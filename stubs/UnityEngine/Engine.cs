@@ -34,7 +34,6 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool destroyed;
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform => (Transform)components[0];
@@ -120,7 +119,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -166,7 +165,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Active()
         {
-            return objects.ToList().Where(g => g.activeSelf && !g.destroyed);
+            return objects.ToList().Where(g => g.activeSelf);
         }
 
         public static void Register(string name, Action build)
@@ -202,7 +201,6 @@ namespace UnityEngine
             foreach (var d in destroys.Where(d => d.Value <= time).ToList())
             {
                 destroys.Remove(d.Key);
-                d.Key.destroyed = true;
                 objects.Remove(d.Key);
                 routines.RemoveAll(r => r.owner.gameObject == d.Key);
             }
@@ -219,7 +217,6 @@ namespace UnityEngine
         {
             loading = -1;
             scene = new Scene { name = sceneName, buildIndex = scenes.FindIndex(s => s.name == sceneName) };
-            objects.ForEach(g => g.destroyed = true);
             objects.Clear();
             routines.Clear();
             destroys.Clear();
