@@ -188,23 +188,22 @@ public class JobTests
     [Fact]
     public void DebrisLosesMassPerHitAndGoesWithinThreeSeconds()
     {
-        Run("Stage 1", "button GameManager StartGame");
-        var debris = Tagged("FlyingObj")[0];
-        var flyingObj = debris.GetComponent<FlyingObj>();
+        Run("Stage 1", "button GameManager StartGame", "wait 4.1");
+        var (hit, broken) = (Tagged("FlyingObj")[0], Tagged("FlyingObj")[1]);
+        var flyingObj = hit.GetComponent<FlyingObj>();
         float health = flyingObj.health;
-        Do("hit " + debris.name + " Player 1");
+        Do("hit " + hit.name + " Player 1");
         Assert.Equal(health - 1, flyingObj.health);
-        Do("wait 2.9");
-        Assert.Contains(debris, Tagged("FlyingObj"));
-        Do("wait 0.2");
-        Assert.DoesNotContain(debris, Tagged("FlyingObj"));
-        debris = Tagged("FlyingObj")[0];
         for (int i = 0; i < 5; i++)
         {
-            Do("hit " + debris.name + " Player 1");
+            broken.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find("Player"), new Vector2(1, 0)));
         }
         Do("wait 0.1");
-        Assert.DoesNotContain(debris, Tagged("FlyingObj"));
+        Assert.DoesNotContain(broken, Tagged("FlyingObj"));
+        Do("wait 2.7");
+        Assert.Contains(hit, Tagged("FlyingObj"));
+        Do("wait 0.2");
+        Assert.DoesNotContain(hit, Tagged("FlyingObj"));
     }
 
     [Fact]
