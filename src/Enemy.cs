@@ -9,6 +9,8 @@ public class Enemy : MonoBehaviour
     /// Shared by all enemies and kept across scene loads. Each Start adds one.
     /// </summary>
     public static int EnemiesAlive = 0;
+    // Destroy takes effect at the frame's end, so a second hit in the same step must not die again.
+    bool isDead;
     // Start is called before the first frame update
     void Start()
     {
@@ -18,7 +20,7 @@ public class Enemy : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D colInfo) {
 
         // health here is an impact-speed threshold. It is never reduced by hits.
-        if (colInfo.relativeVelocity.magnitude > health)
+        if (colInfo.relativeVelocity.magnitude > health && !isDead)
         {
             Die();
         }
@@ -26,6 +28,7 @@ public class Enemy : MonoBehaviour
 
 
     void Die (){
+        isDead = true;
         Instantiate(deathEffect, transform.position, Quaternion.identity);
         EnemiesAlive --;
 

@@ -19,8 +19,9 @@ public class FlyingObj : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D colInfo)
     {
-        // Each hit costs the other body's mass.
-        damage = colInfo.rigidbody.mass;
+        // Each hit costs the other body's mass. A static collider, such as the ground, has no
+        // rigidbody and costs nothing.
+        damage = colInfo.rigidbody != null ? colInfo.rigidbody.mass : 0;
         health -= damage;
 
         if (health <= 0)

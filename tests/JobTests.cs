@@ -192,14 +192,16 @@ public class JobTests
         var (hit, broken) = (Tagged("FlyingObj")[0], Tagged("FlyingObj")[1]);
         var flyingObj = hit.GetComponent<FlyingObj>();
         float health = flyingObj.health;
-        Do("hit " + hit.name + " Player 1");
-        Assert.Equal(health - 1, flyingObj.health);
+        Do("hit " + hit.name + " SpawnPoint1 1");
+        Assert.Equal(health, flyingObj.health);
         for (int i = 0; i < 5; i++)
         {
             broken.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find("Player"), new Vector2(1, 0)));
         }
         Do("wait 0.1");
         Assert.DoesNotContain(broken, Tagged("FlyingObj"));
+        Do("hit " + hit.name + " Player 1");
+        Assert.Equal(health - 1, flyingObj.health);
         Do("wait 2.7");
         Assert.Contains(hit, Tagged("FlyingObj"));
         Do("wait 0.2");
