@@ -98,7 +98,7 @@ public class GameManager : MonoBehaviour
             flyingObjSpawnPointsValue = Random.Range(0, flyingObjSpawnPoints.Length);
             flyingObjValue = Random.Range(0, flyingObj.Length);
  
-            Instantiate(flyingObj[flyingObjValue], new Vector2(flyingObjSpawnPoints[flyingObjSpawnPointsValue].transform.position.x, flyingObjSpawnPoints[flyingObjSpawnPointsValue].transform.position.y), Quaternion.identity);
+            Instantiate(flyingObj[flyingObjValue], new Vector2(flyingObjSpawnPoints[flyingObjSpawnPointsValue].position.x, flyingObjSpawnPoints[flyingObjSpawnPointsValue].position.y), Quaternion.identity);
             
             timer = 0;
 
@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // ScreenToWorldPoint returns the camera's z. Zeroing it keeps the wall on the game plane.
         mousePos.z = 0;
-        GameObject Wall4 = Instantiate(spawnWall, mousePos, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
+        Instantiate(spawnWall, mousePos, Quaternion.identity);
         // One wall per pick. The player must choose again from the shop.
         isWallSpawning = false;
     }

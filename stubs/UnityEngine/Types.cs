@@ -54,14 +54,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A rotation kept as its Euler angles: nothing here turns objects.</summary>
+    /// <summary>A rotation: nothing here turns objects, and all objects stay upright.</summary>
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
         public static Quaternion identity => new Quaternion();
-
-        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
     }
 
     public struct Rect
