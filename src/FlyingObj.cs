@@ -39,7 +39,7 @@ public class FlyingObj : MonoBehaviour
         Debug.Log("FlyingObj Destroyed");
         GameObject temp = Instantiate(destroyedEffect, transform.position, Quaternion.identity);
         // The effect is cleaned up after 2 seconds.
-        Destroy(temp.gameObject, 2f);
+        Destroy(temp, 2f);
         Destroy(gameObject);
     }
 

@@ -28,12 +28,12 @@ public class Player : MonoBehaviour
         // walls can be placed around it.
         if (_gameManager.gameStart == false)
         {
-            boxcol.enabled = (false);
+            boxcol.enabled = false;
             m_Rigidbody.gravityScale = 0;
         }
         else
         {
-            boxcol.enabled = (true);
+            boxcol.enabled = true;
             m_Rigidbody.gravityScale = 1;
         }
     }
@@ -53,9 +53,9 @@ public class Player : MonoBehaviour
     public void Destroyed()
     {
         Debug.Log("Wall Destroyed");
-        Destroy(player.gameObject);
+        Destroy(player);
         GameObject temp = Instantiate(playerDeathEffect, transform.position, Quaternion.identity);
-        Destroy(temp.gameObject, 2f);
+        Destroy(temp, 2f);
         StartCoroutine(Delay());
     }
 

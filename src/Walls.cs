@@ -55,7 +55,7 @@ public class Walls : MonoBehaviour
     {
         Debug.Log("Wall Destroyed");
         GameObject temp = Instantiate(destroyedEffect, transform.position, Quaternion.identity);
-        Destroy(temp.gameObject, 2f);
+        Destroy(temp, 2f);
         Destroy(gameObject);
     }
 

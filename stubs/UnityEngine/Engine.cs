@@ -37,7 +37,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
 
         public GameObject(string name) : this(name, true)
         {
